@@ -318,18 +318,10 @@ namespace denden3
 		}
 
 		/// <summary>
-		/// Double-click picks the entry and sets g_dbPath at once. It neither writes the file nor
-		/// closes the dialog, so a later Cancel does not undo g_dbPath.
+		/// リストのダブルクリックは「選択」ボタンと同じ。
 		/// </summary>
 		private void db_listBox_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e) {
-			if(db_listBox.SelectedIndex < 0)
-				return;
-
-			m_nSel = db_listBox.SelectedIndex; // リストで選択している場所を取得しておく。
-
-			this.db_textBox.Text = this.db_listBox.Items[db_listBox.SelectedIndex].ToString();
-			// プログラムで利用するDB名にセットする
-			mainForm.g_dbPath = this.db_listBox.Items[db_listBox.SelectedIndex].ToString();
+			db_selBtn_Click(sender, e);
 		}
 		//
 		// 新規顧客データベースの作成
