@@ -144,12 +144,10 @@ namespace denden3
 
 			this.iWait_flag = iWait_flag;
 			taikiCheckBox.Checked = (iWait_flag == 1);
-			// 待機がオンの時だけ入力できる
-			taikiTextBox1.Enabled = taikiCheckBox.Checked;
-			taikiTextBox2.Enabled = taikiCheckBox.Checked;
+			taikiCheckBox_CheckedChanged(this, System.EventArgs.Empty);
 		}
 		//
-		// 待機するか、しないか？
+		// 待機するか、しないか？（待機がオンの時だけ入力できる）
 		//---------------------------------------
 		private void taikiCheckBox_CheckedChanged(object sender, System.EventArgs e) {
 			taikiTextBox1.Enabled = taikiCheckBox.Checked;
