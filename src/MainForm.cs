@@ -246,6 +246,7 @@ namespace denden3
 		private void dbaseMenuItem_Click(object sender, System.EventArgs e) {
 			dbaseForm dform = new dbaseForm(this);
 			dform.ShowDialog();
+			dform.Dispose();
 		}
 		//
 		// 送信環境設定（保存したら利用中のDBファイルに書き込む）
@@ -282,6 +283,7 @@ namespace denden3
 
 				MyInfoWriteDB(1, g_dbPath);
 			}
+			sform.Dispose();
 		}
 	}
 }

@@ -250,10 +250,11 @@ namespace denden3
 		private void SetReadDBList() {
 	
 			int cnt = 0;
+			StreamReader sr = null;
 
 			// 顧客DB環境ファイルを読み込みメモリにセットしておく
 			try {
-				StreamReader sr = new StreamReader(mainForm.m_sEnvironFile, Encoding.GetEncoding("Shift_JIS")); 
+				sr = new StreamReader(mainForm.m_sEnvironFile, Encoding.GetEncoding("Shift_JIS")); 
 
 				// Each line is "path,label,mark". A "*" in the third field marks the selected
 				// entry. The file is read and written as Shift_JIS, so both sides must keep that
@@ -272,7 +273,12 @@ namespace denden3
 
 				sr.Close();
 			}
-			catch(IOException) {
+			catch(IOException ex) {
+				MessageBox.Show("顧客DB環境ファイルを読み込めません。\n" + ex.Message, "ご確認！");
+			}
+			finally {
+				if(sr != null)
+					sr.Close();
 			}
 		}
 		//
@@ -329,17 +335,18 @@ namespace denden3
 		private void db_newBtn_Click(object sender, System.EventArgs e) {
 			if(saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
 				string fname = saveFileDialog1.FileName; // 顧客ＤＢＩＮＦＯファイル名を取得
-				CreateDatabase(fname);
-				this.db_listBox.Items.Add(fname); // リストに登録
+				fname = CreateDatabase(fname);
+				if(fname != "")
+					this.db_listBox.Items.Add(fname); // リストに登録
 			}
 		}
 		//
-		// 指定されたDBFILEを新規作成する
+		// 指定されたDBFILEを新規作成する（作成したファイル名を返す。作れなければ""）
 		//-------------------------
-		private void CreateDatabase(string fname) {
+		private string CreateDatabase(string fname) {
 			
 			// An empty name creates nothing.
-			if(fname == "") return;
+			if(fname == "") return "";
 
 			// ＤＢファイルファイルの拡張子があるかを判断
 			string sDBFileName = fname;
@@ -352,11 +359,13 @@ namespace denden3
 			// ＤＢファイルを新規作成
 			int rc = mainForm.InitCreateDatabaseTable(sDBFileName); 
 			
-			// The new file is recorded through MyInfoWriteDB only when InitCreateDatabaseTable
-			// returns 0.
+			// The new file is recorded through MyInfoWriteDB, and its name returned for the list,
+			// only when InitCreateDatabaseTable returns 0.
 			if(rc == 0) {
 				mainForm.MyInfoWriteDB(0, sDBFileName);
+				return sDBFileName;
 			}
+			return "";
 		}
 		//
 		// 既存の顧客ＤＢファイルを追加
@@ -395,7 +404,13 @@ namespace denden3
 			if(db_listBox.SelectedIndex < 0)
 				return;
 
-			db_listBox.Items.RemoveAt(db_listBox.SelectedIndex);
+			// 選択中の印は同じDBに残す（印の付いたDBを消したら印なし）
+			int iDel = db_listBox.SelectedIndex;
+			db_listBox.Items.RemoveAt(iDel);
+			if(iDel < m_nSel)
+				m_nSel--;
+			else if(iDel == m_nSel)
+				m_nSel = -1;
 		}
 		//
 		// 顧客DBファイルに保存する
@@ -407,7 +422,7 @@ namespace denden3
 			StreamWriter sw = new StreamWriter(mainForm.m_sEnvironFile, false, Encoding.GetEncoding("Shift_JIS"));
 			
 			// Same line format as db_selBtn_Click. m_nSel comes from the "*" line that was read or
-			// from the last select or double-click.
+			// from the last select or double-click, and 削除 keeps it on the same entry.
 			int count = db_listBox.Items.Count;
 			for(int i = 0; i < count; i++) {
 				str = db_listBox.Items[i].ToString();

@@ -343,18 +343,22 @@ namespace denden3
 
 			// RFC822準拠のメールアドレスチェックaddr-spec部分
 			int c;
-			// This tests each character only. It accepts ASCII codes 45–57, 64–90 and 95–122, so
-			// "." (46) and "`" (96) pass, while "+" (43) and any non-ASCII character fail. The
-			// place or count of "@" is not checked, so "a@@b" passes.
+			// Each character must be ASCII 43 or 45–57, 64–90 or 95–122, so "+" (43), "." (46) and
+			// "`" (96) pass, while any non-ASCII character fails. There must be one "@", with text
+			// on both sides, so "a@@b", "@b" and "a@" fail.
 			for(int i = 0; i < email.Length; i++) {
 				c = email[i];
-				if( 45 <= c && c <= 57 ||   // - / 0-9
+				if( c == 43 ||              // +
+					45 <= c && c <= 57 ||   // - / 0-9
 					64 <= c && c <= 90 ||   // @ A-Z
 					95 <= c && c <= 122){   // _ a-z
 				} else {
 					return false;
 				} 
 			}
+			int iAt = email.IndexOf('@');
+			if(iAt <= 0 || iAt != email.LastIndexOf('@') || iAt == email.Length - 1)
+				return false;
 
 			return true;
 		}
@@ -413,6 +417,7 @@ namespace denden3
 				this.slogin_id =  aform.userTextBox.Text;
 				this.slogin_pass =  aform.passTextBox.Text;
 			}
+			aform.Dispose();
 		}
 		//
 		// 待機設定
@@ -430,6 +435,7 @@ namespace denden3
 				this.iWait_case = int.Parse(taiform.taikiTextBox1.Text);
 				this.iWait_second = int.Parse(taiform.taikiTextBox2.Text);
 			}
+			taiform.Dispose();
 		}
 		//
 		// ポート番号を選択

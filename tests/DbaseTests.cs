@@ -99,18 +99,22 @@ namespace denden3.Tests
 			Assert.Equal(new[] { main.g_dbPath + ",名称未設定 0,*", sB + ",名称未設定 1," }, ReadEnviron(main));
 		}
 
-		[Fact]
-		public void DeleteRemovesEntry() {
+		// 印（b.sql）より前・印・後を消して保存。印は同じDBに残り、消したら印なし
+		[Theory]
+		[InlineData(0, "b.sql,名称未設定 0,*", "c.sql,名称未設定 1,")]
+		[InlineData(1, "a.sql,名称未設定 0,", "c.sql,名称未設定 1,")]
+		[InlineData(2, "a.sql,名称未設定 0,", "b.sql,名称未設定 1,*")]
+		public void DeleteRemovesEntryAndKeepsMark(int iDel, string sLine0, string sLine1) {
 			MainForm main = new MainForm(sDir);
-			WriteEnviron(main, main.g_dbPath + ",名称未設定 0,*", "b.sql,名称未設定 1,");
+			WriteEnviron(main, "a.sql,名称未設定 0,", "b.sql,名称未設定 1,*", "c.sql,名称未設定 2,");
 
 			OpenDbase(main, f => {
-				Find<ListBox>(f, "db_listBox").SelectedIndex = 1;
+				Find<ListBox>(f, "db_listBox").SelectedIndex = iDel;
 				Click(f, "db_delBtn");
 				Click(f, "db_saveBtn");
 			});
 
-			Assert.Equal(new[] { main.g_dbPath + ",名称未設定 0,*" }, ReadEnviron(main));
+			Assert.Equal(new[] { sLine0, sLine1 }, ReadEnviron(main));
 		}
 
 		[Fact]
