@@ -270,8 +270,6 @@ namespace denden3
 
 					cnt++;
 				}
-
-				sr.Close();
 			}
 			catch(IOException ex) {
 				MessageBox.Show("顧客DB環境ファイルを読み込めません。\n" + ex.Message, "ご確認！");
