@@ -199,7 +199,7 @@ namespace denden3
 					cmd.Parameters.AddWithValue("@acnt", m_bAcnt ? 1 : 0);
 					cmd.Parameters.AddWithValue("@login_id", m_sLogin_id);
 					cmd.Parameters.AddWithValue("@login_pass", m_sLogin_pass);
-					cmd.Parameters.AddWithValue("@wait_flag", (int)m_iWait_flag);
+					cmd.Parameters.AddWithValue("@wait_flag", m_iWait_flag);
 					cmd.Parameters.AddWithValue("@wait_case", m_iWait_case);
 					cmd.Parameters.AddWithValue("@wait_second", m_iWait_second);
 					cmd.ExecuteNonQuery();
